@@ -173,7 +173,7 @@ public class PlayerController : MonoBehaviour
             CheeseCount.text = "X" + cheeseCount.ToString();
             // The collected cheese is moved to a random spawn point and reused, not destroyed.
             other.gameObject.SetActive(false);
-            other.transform.position = cheesePos[Random.Range(0, 11)].position;
+            other.transform.position = cheesePos[Random.Range(0, cheesePos.Length)].position;
             other.gameObject.SetActive(true);
         }
     }
