@@ -89,7 +89,7 @@ namespace UnityEngine
 
     public class Camera : Component
     {
-        public static Camera main => GameObject.all.First(g => g.tag == "MainCamera").GetComponent<Camera>();
+        public static Camera main => GameObject.all.First(g => g.activeSelf && g.tag == "MainCamera").GetComponent<Camera>();
     }
 
     public class WaitForSeconds
