@@ -17,7 +17,6 @@ public static class Scene
 
     public static void Build()
     {
-        Engine.Clear();
         SceneManager.loader = index => Build();
         var cam = Make("Camera", tag: "MainCamera");
         cam.transform.position = new Vector3(0, 5, -6);

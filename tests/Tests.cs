@@ -14,6 +14,7 @@ public class Tests
     {
         File.Delete("PlayerPrefs.txt");
         Advertisement.result = ShowResult.Finished;
+        Engine.Clear();
         Scene.Build();
     }
 
