@@ -113,7 +113,7 @@ public class PlayerController : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag == "Enemy")
+        if (other.gameObject.tag == "Enemy" && PlayerAlive)
         {
             advertise += 1;
             Rewarededint += 1;
@@ -156,14 +156,23 @@ public class PlayerController : MonoBehaviour
             {
                 highScore = score;
                 PlayerPrefs.SetInt("HighScore", highScore);
+                HighScore.text = "HighScore :" + highScore;
                 GameManager.instance.PostScore(highScore);
             }
 
         }
         if (other.gameObject.tag == "walls")
         {
+            PlayerAlive = false;
             ReplayPanel.SetActive(true);
             finalscore.text = Score.text;
+            PlayerPrefs.SetInt("CheeseCount", cheeseCount);
+            if (score > highScore)
+            {
+                highScore = score;
+                PlayerPrefs.SetInt("HighScore", highScore);
+                GameManager.instance.PostScore(highScore);
+            }
         }
         if (other.CompareTag("Cheese"))
         {
@@ -184,6 +193,7 @@ public class PlayerController : MonoBehaviour
         BoostButton.interactable = false;
         Boost.fillAmount = 0;
         fillamout = 0;
+        StopCoroutine("BoostButtonInr");
         StartCoroutine("BoostButtonInr");
 
     }
@@ -308,6 +318,7 @@ public class PlayerController : MonoBehaviour
             case ShowResult.Finished:
                 cheeseCount = cheeseCount + 10;
                 CheeseCount.text = cheeseCount.ToString();
+                PlayerPrefs.SetInt("CheeseCount", cheeseCount);
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");

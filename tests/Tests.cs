@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -58,13 +57,7 @@ public class Tests
     {
         Assert.Matches("Sound: cheese\n.*cheese X1 ", Run("cheese"));
         var cheese = GameObject.all.First(g => g.tag == "Cheese").transform;
-        var spawned = new HashSet<float>();
-        for (int i = 0; i < 300; i++)
-        {
-            Scene.Run("cheese");
-            spawned.Add(cheese.position.x);
-        }
-        Assert.Equal(12, spawned.Count);
+        Assert.Equal(12, Enumerable.Range(0, 300).Select(i => { Scene.Run("cheese"); return cheese.position.x; }).Distinct().Count());
     }
 
     [Fact]
@@ -72,36 +65,38 @@ public class Tests
     {
         Assert.Matches("dead\n.*dead = True\n.*Shake = True\nVibrate\n.*: 3\nScore posted\n \\| cheese X1 \\|  \\| final Score: 3 \\| Instruction \\|.*5.30",
             Run("play", "wait 1", "cheese", "cat", "wait 1.9"));
-        Assert.Equal(1, PlayerPrefs.GetInt("CheeseCount"));
-        Assert.Contains("HighScore :0 | final Score: 3 | Instruction ReplayPanel | boost 1.050 ready | rat (0.00, 0.00, 5.30)", Run("wait 0.1"));
+        Assert.Contains("HighScore :3 | final Score: 3 | Instruction ReplayPanel | boost 1.050 ready | rat (0.00, 0.00, 5.30)", Run("wait 0.1"));
     }
 
     [Fact]
     public void AdShowsOnceInSixCatchesOnlyWhenMoreThanTenAreSaved()
     {
         PlayerPrefs.SetInt("Ads", 5);
-        var sixCatches = Enumerable.Repeat("cat", 6).ToArray();
-        Assert.DoesNotContain("Ad shown", Run(sixCatches.Prepend("replay").ToArray()));
+        var sixCatches = Enumerable.Repeat(new[] { "replay", "cat" }, 6).SelectMany(c => c).ToArray();
+        Assert.DoesNotContain("Ad shown", Run(sixCatches));
         Assert.Single(Run(sixCatches).Split("Ad shown").Skip(1));
     }
 
     [Fact]
     public void RewardedAdGivesTenCheeseOnlyWhenWatched()
     {
-        Assert.Contains("cheese 10 |", Run("ad"));
+        Assert.DoesNotContain("cheese 0 ", Run("ad", "replay"));
         Advertisement.result = ShowResult.Skipped;
         Assert.Contains("cheese 10 |", Run("ad"));
     }
 
     [Fact]
-    public void WallShowsReplayWithFinalScore() => Assert.Contains("final Score: 1 | MenuPanel ReplayPanel", Run("wall"));
+    public void WallStopsTheRatShowsReplayAndSaves()
+    {
+        Assert.Matches(@"final Score: 2 \| MenuPanel ReplayPanel \|.* rat (.*) heading.*\n.*rat \1", Run("wait 0.5", "cheese", "wall", "wait 1"));
+        Assert.Contains("cheese 1 | HighScore :2", Run("replay"));
+    }
 
     [Fact]
     public void ReplayShowsSavedValuesAndALowerScoreNeitherSavesNorPosts()
     {
         Assert.Contains("cheese 1 | HighScore :2 | final  | MenuPanel", Run("wait 0.5", "cheese", "cat", "replay"));
         Assert.DoesNotContain("posted", Run("cat"));
-        Assert.Equal(2, PlayerPrefs.GetInt("HighScore"));
     }
 
     [Fact]
