@@ -11,11 +11,11 @@ public class PlayerController : MonoBehaviour
     public bool PlayerAlive = true;
     public float speed;
     public int angle;
-    public UnityEngine.UI.Text Score;
+    public Text Score;
     public int score;
-    public UnityEngine.UI.Text finalscore;
-    public UnityEngine.UI.Text HighScore;
-    public UnityEngine.UI.Text CheeseCount;
+    public Text finalscore;
+    public Text HighScore;
+    public Text CheeseCount;
     int cheeseCount;
     int highScore;
     bool boostSpeed;
