@@ -37,10 +37,10 @@ public class PlayerController : MonoBehaviour
     public AudioClip cheeseClip;
 
     private static int advertise;
-    private static int Rewarededint;
+    private static int rewardedCount;
 
     //boost
-    float fillamout;
+    float fillAmount;
     public Image Boost;
     public Button BoostButton;
     public GameObject BoostButt;
@@ -73,7 +73,7 @@ public class PlayerController : MonoBehaviour
         anim = GetComponent<Animator>();
         Source = GetComponent<AudioSource>();
         StartCoroutine("ScoreIncreaser");
-        StartCoroutine("BoostButtonInr");
+        StartCoroutine("BoostIncreaser");
     }
 
 
@@ -116,7 +116,7 @@ public class PlayerController : MonoBehaviour
         if (other.gameObject.tag == "Enemy" && PlayerAlive)
         {
             advertise += 1;
-            Rewarededint += 1;
+            rewardedCount += 1;
             // Ads run only after more than 10 saved catches in total and on every sixth catch
             // since launch; the static counter keeps its count across scene reloads. Each time
             // there is an even chance of a plain ad or a rewarded one.
@@ -192,21 +192,21 @@ public class PlayerController : MonoBehaviour
         boosted = 1;
         BoostButton.interactable = false;
         Boost.fillAmount = 0;
-        fillamout = 0;
-        StopCoroutine("BoostButtonInr");
-        StartCoroutine("BoostButtonInr");
+        fillAmount = 0;
+        StopCoroutine("BoostIncreaser");
+        StartCoroutine("BoostIncreaser");
 
     }
-    IEnumerator BoostButtonInr()
+    IEnumerator BoostIncreaser()
     {
         // The fill rises 0.035 every 0.1 s, so it passes 1 after 29 steps (about 2.9 s), which
         // enables the button. The loop ends at 1.12, after 32 steps.
-        while (fillamout < 1.1f)
+        while (fillAmount < 1.1f)
         {
-            Boost.fillAmount = fillamout;
-            fillamout += .035f;
+            Boost.fillAmount = fillAmount;
+            fillAmount += .035f;
             yield return new WaitForSeconds(.1f);
-            if (fillamout > 1)
+            if (fillAmount > 1)
             {
                 BoostButton.interactable = true;
             }
